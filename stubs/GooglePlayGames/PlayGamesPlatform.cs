@@ -44,6 +44,7 @@ namespace GooglePlayGames
 
         public void ShowLeaderboardUI()
         {
+            Console.WriteLine("Leaderboards:");
             foreach (var (board, scores) in leaderboards)
             {
                 Console.WriteLine("Leaderboard " + board + ": " + string.Join(", ", scores));

@@ -304,7 +304,7 @@ public class GameScript : MonoBehaviour
 
         if (Last_Name == Name & Last_Surname == Surname & Last_Middle_Name == Middle_name)
         {
-            Generate();
+            Genus();
         } else
         {
             Last_Name = Name;

@@ -1,0 +1,203 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// One test a job of shared/JOBS.md, played through the example's scenes and commands.
+public class JobTests
+{
+    public JobTests()
+    {
+        PlayerPrefs.DeleteAll();
+        Console.SetOut(TextWriter.Null);
+    }
+
+    [Fact]
+    public void Job01_StartSignsInAndEntersTheMenu()
+    {
+        string signedIn = Play.SignedIn("Ann");
+        Assert.Contains("Text: \"Hello: Ann\"\n  GoogleIcon [avatar of Ann]", signedIn);
+        Assert.Contains("Buttons: StartGame", Play.Screen(signedIn));
+        string guest = Play.Start();
+        Assert.Contains("Text: \"Paper Please\"\n  GoogleIcon [Google Play]", guest);
+        Assert.Contains("Buttons: StartGame", Play.Screen(guest));
+    }
+
+    [Fact]
+    public void Job02_MenuRestoresTheSaveAndAsksForARatingAfterALoss()
+    {
+        string first = Play.Screen(Play.Start());
+        Assert.Contains("BestScore: \"\"", first);
+        Assert.DoesNotContain("RatePanel", first);
+        PlayerPrefs.SetInt("BestScore", 7);
+        PlayerPrefs.SetInt("AdLose", 1);
+        PlayerPrefs.SetString("SV", "{\"TrueBuyItemsSv\":[true,true,false],\"HardMode\":true}");
+        string menu = Play.Screen(Play.Start());
+        Assert.Contains("BestScore: \"Best score\\n7\"", menu);
+        Assert.Contains("RatePanel", menu);
+        var push = Play.Find<Push>();
+        Assert.Equal("Hard Mode", push.ModeText.text);
+        Assert.Equal(1, PlayerPrefs.GetInt("Mode"));
+        Assert.Equal(new[] { 0, 1, 2 }, push.shopBlockScripts.Select(block => block.id));
+        Assert.Equal(new[] { true, true, false }, push.shopBlockScripts.Select(block => block.Sale));
+    }
+
+    [Fact]
+    public void Job03_ShopBuysWhatTheCoinsPayForAndInstallsTheChoice()
+    {
+        PlayerPrefs.SetInt("Coins", 60);
+        string shop = Play.Screen(Play.Start("OpenShop", "Click 2", "Click 1", "Click 1"));
+        Assert.Contains("MoneyText: \"10\"", shop);
+        Assert.Equal(10, PlayerPrefs.GetInt("Coins"));
+        Assert.Contains("[Icon Sea]\n        Status: \"Installed\"\n", shop);
+        Assert.Contains("[Icon Classic]\n        Status: \"Bought\"\n", shop);
+        Assert.Contains("[Icon Mountains]\n        Text: \"200\"", shop);
+        Program.Quit();
+        Assert.Equal(1, PlayerPrefs.GetInt("BackGround"));
+        Assert.Contains("[Icon Sea]\n        Status: \"Installed\"\n", Play.Screen(Play.Start("OpenShop")));
+    }
+
+    [Fact]
+    public void Job04_ModeSwitchesAndIsSaved()
+    {
+        Assert.Contains("ModeText: \"Hard Mode\"", Play.Screen(Play.Start("OpenMenu", "ReselectMode")));
+        Assert.Equal(1, PlayerPrefs.GetInt("Mode"));
+        Program.Quit();
+        Assert.Contains("ModeText: \"Hard Mode\"", Play.Screen(Play.Start("OpenMenu")));
+        Assert.Contains("ModeText: \"Normal Mode\"", Play.Screen(Play.Then("ReselectMode")));
+        Assert.Equal(0, PlayerPrefs.GetInt("Mode"));
+    }
+
+    [Fact]
+    public void Job05_LeaderboardNeedsSignInElseTheErrorPanelStaysUntilTheNextTap()
+    {
+        Assert.Contains("ErrorGooglePlayPanel", Play.Screen(Play.Start("OpenTop")));
+        string tapped = Play.Screen(Play.Then("OpenShop"));
+        Assert.DoesNotContain("ErrorGooglePlayPanel", tapped);
+        Assert.DoesNotContain("ShopPanel", tapped);
+        string signedIn = Play.SignedIn("Bob", "OpenTop");
+        Assert.Contains("Leaderboards:", signedIn);
+        Assert.DoesNotContain("ErrorGooglePlayPanel", Play.Screen(signedIn));
+    }
+
+    [Fact]
+    public void Job06_RateOpensTheStoreAndNeverRateStopsAsking()
+    {
+        PlayerPrefs.SetInt("AdLose", 1);
+        string rated = Play.Start("Rate");
+        Assert.Contains("Open URL: https://play.google.com/store/apps/details?id=com.MelreTo.PaperPlease", rated);
+        Assert.DoesNotContain("RatePanel", Play.Screen(rated));
+        Assert.Contains("RatePanel", Play.Screen(Play.Start()));
+        Assert.DoesNotContain("RatePanel", Play.Screen(Play.Then("NeverRate")));
+        Assert.DoesNotContain("RatePanel", Play.Screen(Play.Start()));
+    }
+
+    [Fact]
+    public void Job07_MenuPanelOpensAndCloseAllClosesItAndTheShop()
+    {
+        string open = Play.Screen(Play.Start("OpenMenu", "OpenShop"));
+        Assert.Contains("MenuPanel", open);
+        Assert.Contains("ShopPanel", open);
+        string closed = Play.Screen(Play.Then("CloseAll"));
+        Assert.DoesNotContain("MenuPanel", closed);
+        Assert.DoesNotContain("ShopPanel", closed);
+    }
+
+    [Fact]
+    public void Job08_PlaySavesAndLoadsTheGameAfterTheLoadPanel()
+    {
+        Assert.StartsWith("----------\nGame\n", Play.Screen(Play.Start("StartGame")));
+        Assert.True(PlayerPrefs.HasKey("SV"));
+    }
+
+    [Fact]
+    public void Job09_GameStartsInTheSavedModeWithTheTutorialOnTheFirstGame()
+    {
+        string game = Play.Screen(Play.Start("StartGame"));
+        Assert.Contains("Tutorial", game);
+        Assert.Contains("KGText", game);
+        Assert.DoesNotContain("TimeText", game);
+        Assert.Matches("Person \\[(Man|Woman) \\d\\]", game);
+        string tapped = Play.Screen(Play.Then("Say"));
+        Assert.DoesNotContain("Tutorial", tapped);
+        Assert.DoesNotContain("SayPanel", tapped);
+
+        PlayerPrefs.DeleteAll();
+        PlayerPrefs.SetInt("BestScore", 1);
+        SceneManager.LoadScene(2);
+        string hard = Play.Screen(Play.Then("Wait 1"));
+        Assert.Contains("TimeText", hard);
+        Assert.DoesNotContain("KGText", hard);
+        Assert.DoesNotContain("Tutorial", hard);
+    }
+
+    [Fact]
+    public void Job11_QuestioningAnswersTheDocumentsOfAnHonestTraveller()
+    {
+        Play.Start("StartGame", "Say");
+        var game = Play.Find<GameScript>();
+        Play.Next(game, honest: true);
+        Assert.Contains("Answer: \"\"", Play.Then("Say"));
+        for (int question = 0; question < 3; question++)
+        {
+            Assert.Contains("Answer: \"" + game.DocumentsTexts[question].text + "\"", Play.Then("Talk " + question));
+        }
+        string documents = Play.Screen(Play.Then("SeeDocuments"));
+        Assert.Contains("FullName: \"" + game.DocumentsTexts[0].text + "\"", documents);
+        Assert.Contains("KGText: \"" + game.Weight + "KG\"", documents);
+        string closed = Play.Screen(Play.Then("CloseAllPanels"));
+        Assert.DoesNotContain("SayPanel", closed);
+        Assert.DoesNotContain("DocumentsPanel", closed);
+    }
+
+    [Fact]
+    public void Job12_DecisionsScoreCostAPointOrLose()
+    {
+        Play.Start("StartGame", "Say");
+        var game = Play.Find<GameScript>();
+        Play.Next(game, honest: true);
+        Play.Then("Allow");
+        Play.Next(game, honest: false);
+        Play.Then("Reject");
+        Assert.Equal(2, game.Score);
+        Assert.True(game.ActiveCommands);
+        Play.Next(game, honest: true);
+        Assert.Contains("Sound: WrongAnswerSound", Play.Then("Reject"));
+        Assert.Equal(1, game.Score);
+        Play.Next(game, honest: false);
+        Assert.Contains("DeadPanel", Play.Screen(Play.Then("Allow")));
+    }
+
+    [Fact]
+    public void Job13_HardTimerCountsDownAndLosesAtZero()
+    {
+        string game = Play.Screen(Play.SignedIn("Dan", "OpenMenu", "ReselectMode", "StartGame", "Say"));
+        Assert.Matches("TimeText: \"[6-9]\"", game);
+        Assert.Contains("DeadPanel", Play.Screen(Play.Then("Wait 9")));
+        Assert.Contains("Leaderboard LEADERBOARD_ID_HARD: [Dan, 0]", Play.Then("DeadPanelActive", "Back", "NeverRate", "OpenTop"));
+    }
+
+    [Fact]
+    public void Job14_LossShowsTheInfoAndSavesAndReportsTheScoreAndCoins()
+    {
+        Play.SignedIn("Cleo", "StartGame", "Say");
+        var game = Play.Find<GameScript>();
+        foreach (bool honest in new[] { true, true })
+        {
+            Play.Next(game, honest);
+            Play.Then("Allow");
+        }
+        Play.Next(game, honest: true);
+        Play.Then("Reject");
+        Play.Next(game, honest: false);
+        Assert.Contains("DeadPanel", Play.Screen(Play.Then("Allow")));
+        Assert.Contains("InfoPanel: \"Info\\n\\nmistakes: 1\\nscore: 1\\n\\n\\nNew Best Score!\"", Play.Screen(Play.Then("DeadPanelActive")));
+        string menu = Play.Then("Back", "NeverRate", "OpenTop");
+        Assert.Contains("BestScore: \"Best score\\n1\"", menu);
+        Assert.Contains("MoneyText: \"1\"", menu);
+        Assert.Contains("Leaderboard LEADERBOARD_ID_RICHES: [Cleo, 1]", menu);
+        Assert.Contains("Leaderboard LEADERBOARD_ID_TOP: [Cleo, 1]", menu);
+    }
+}
