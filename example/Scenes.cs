@@ -88,6 +88,8 @@ public static class Scenes
     {
         var root = Obj("Game", null);
         var game = root.AddComponent<GameScript>();
+        game.BackGroundImage = Picture("BackGround", root, null);
+        game.ItemsShops = Shop;
         game.PlayTime = 10;
         var person = Obj("Person", root);
         game.Person = person.AddComponent<Image>();

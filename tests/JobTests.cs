@@ -200,4 +200,13 @@ public class JobTests
         Assert.Contains("Leaderboard LEADERBOARD_ID_RICHES: [Cleo, 1]", menu);
         Assert.Contains("Leaderboard LEADERBOARD_ID_TOP: [Cleo, 1]", menu);
     }
+
+    [Fact]
+    public void Job15_TheInstalledBackgroundIsTheGamesBackground()
+    {
+        PlayerPrefs.SetInt("Coins", 50);
+        Assert.Contains("BackGround [BackGround Sea]", Play.Screen(Play.Start("OpenShop", "Click 1", "Click 1", "StartGame")));
+        PlayerPrefs.DeleteAll();
+        Assert.Contains("BackGround [BackGround Classic]", Play.Screen(Play.Start("StartGame")));
+    }
 }

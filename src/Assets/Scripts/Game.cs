@@ -24,6 +24,8 @@ public class GameScript : MonoBehaviour
 
     public Image Person;
     public Image PersonFace;
+    public Image BackGroundImage;
+    public ItemsShop[] ItemsShops;
     public Animator Person_Anim;
     public Sprite last_pers;
 
@@ -122,6 +124,7 @@ public class GameScript : MonoBehaviour
         }
 
         SetTime = PlayTime;
+        BackGroundImage.sprite = ItemsShops[PlayerPrefs.GetInt("BackGround")].BackGround;
 
         if(HardModeActive)
         {
