@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's static services (not Unity's code): PlayerPrefs kept in PlayerPrefs.json in the
 // working folder, JsonUtility handed on to System.Text.Json, and the input, time, maths, log and URL calls.
 using System.Collections.Generic;
-using System.IO;
 using System.Text.Json;
 
 namespace UnityEngine
