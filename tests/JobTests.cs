@@ -1,19 +1,11 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 // One test a job of shared/JOBS.md, played through the example's scenes and commands.
-public class JobTests
+public class JobTests : PlayedFromAFreshStart
 {
-    public JobTests()
-    {
-        PlayerPrefs.DeleteAll();
-        Console.SetOut(TextWriter.Null);
-    }
-
     [Fact]
     public void Job01_StartSignsInAndEntersTheMenu()
     {

@@ -6,6 +6,16 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+// Each test starts as a new player, PlayerPrefs cleared; what the game prints goes to the captured output only.
+public abstract class PlayedFromAFreshStart
+{
+    protected PlayedFromAFreshStart()
+    {
+        PlayerPrefs.DeleteAll();
+        Console.SetOut(TextWriter.Null);
+    }
+}
+
 // Plays the example as a user does and returns what it printed.
 static class Play
 {

@@ -1,18 +1,10 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 // The rules that the jobs rest on.
-public class RuleTests
+public class RuleTests : PlayedFromAFreshStart
 {
-    public RuleTests()
-    {
-        PlayerPrefs.DeleteAll();
-        Console.SetOut(TextWriter.Null);
-    }
-
     // Job 10: who the travellers are, and that judging them as a player does scores every time.
     [Fact]
     public void TravellersAreDrawnByTheRulesAndAPlayerWhoComparesScoresEveryTime()
