@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -15,6 +17,8 @@ public class JobTests : PlayedFromAFreshStart
         string guest = Play.Start();
         Assert.Contains("Text: \"Paper Please\"\n  GoogleIcon [Google Play]", guest);
         Assert.Contains("Buttons: StartGame", Play.Screen(guest));
+        GooglePlayGames.PlayGamesPlatform.ImageLoading = true;
+        Assert.Contains("Text: \"Hello: Bob\"\n  GoogleIcon [Google Play]", Play.SignedIn("Bob"));
     }
 
     [Fact]
@@ -102,6 +106,10 @@ public class JobTests : PlayedFromAFreshStart
     {
         Assert.StartsWith("----------\nGame\n", Play.Screen(Play.Start("StartGame")));
         Assert.True(PlayerPrefs.HasKey("SV"));
+        // The editor attaches a script's component only when the file has the class's name.
+        var files = Directory.GetFiles(AppContext.BaseDirectory + "../../../../src/Assets/Scripts");
+        var components = typeof(Push).Assembly.GetTypes().Where(type => type.Namespace == null && type.IsSubclassOf(typeof(UnityEngine.Object)));
+        Assert.Equal(components.Select(type => type.Name + ".cs").Order(), files.Select(Path.GetFileName).Order());
     }
 
     [Fact]

@@ -6,12 +6,13 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts as a new player, PlayerPrefs cleared; what the game prints goes to the captured output only.
+// Each test starts as a new player, PlayerPrefs cleared and the avatar loaded; what the game prints goes to the captured output only.
 public abstract class PlayedFromAFreshStart
 {
     protected PlayedFromAFreshStart()
     {
         PlayerPrefs.DeleteAll();
+        GooglePlayGames.PlayGamesPlatform.ImageLoading = false;
         Console.SetOut(TextWriter.Null);
     }
 }

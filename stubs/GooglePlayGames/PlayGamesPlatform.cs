@@ -18,7 +18,9 @@ namespace GooglePlayGames
 
         public ILocalUser localUser => this;
         public string userName => player;
-        public Texture2D image => player == null ? null : new Texture2D(96, 96) { name = "avatar of " + player };
+        // Set by a test: the avatar has not finished loading when it is read.
+        public static bool ImageLoading;
+        public Texture2D image => player == null || ImageLoading ? null : new Texture2D(96, 96) { name = "avatar of " + player };
 
         public void Authenticate(Action<bool> callback)
         {

@@ -24,7 +24,10 @@ public class StartSceneScript : MonoBehaviour
             if (success)
             {
                 Texture2D UserImage = Social.localUser.image;
-                GoogleIcon.sprite = Sprite.Create(UserImage, new Rect(0, 0, UserImage.width, UserImage.height), Vector2.zero);
+                if (UserImage != null)
+                {
+                    GoogleIcon.sprite = Sprite.Create(UserImage, new Rect(0, 0, UserImage.width, UserImage.height), Vector2.zero);
+                }
                 Text.text = "Hello: " + Social.localUser.userName;
             }
         });
