@@ -177,6 +177,13 @@ public class JobTests : PlayedFromAFreshStart
         Assert.Matches("TimeText: \"[6-9]\"", game);
         Assert.Contains("DeadPanel", Play.Screen(Play.Then("Wait 9")));
         Assert.Contains("Leaderboard LEADERBOARD_ID_HARD: [Dan, 0]", Play.Then("DeadPanelActive", "Back", "NeverRate", "OpenTop"));
+        Play.Then("StartGame", "Say");
+        var next = Play.Find<GameScript>();
+        Play.Next(next, honest: true);
+        Play.Then("Allow");
+        Play.Next(next, honest: false);
+        Play.Then("Allow", "Wait 11");
+        Assert.Equal(1, PlayerPrefs.GetInt("Coins"));
     }
 
     [Fact]

@@ -90,7 +90,7 @@ public class GameScript : MonoBehaviour
         {
             TutorialObj.SetActive(false);
         }
-        if (HardModeActive && ActiveCommands && ActiveTime)
+        if (HardModeActive && ActiveCommands && ActiveTime && !DeadPanel.activeSelf && !DeadInfoPanel.activeSelf)
         {
             if (PlayTime <= 0)
             {
