@@ -12,8 +12,10 @@ public class RuleTests : PlayedFromAFreshStart
         Play.Start("StartGame", "Say");
         var game = Play.Find<GameScript>();
         int honest = 0;
+        Sprite last = null;
         for (int traveller = 1; traveller <= 3000; traveller++)
         {
+            Assert.NotEqual(last, last = game.Person.sprite);
             bool male = game.Male_Sprites.Contains(game.Person.sprite);
             game.Talk(0);
             var names = game.Answer.text.Split(' ');

@@ -245,6 +245,7 @@ public class GameScript : MonoBehaviour
     }
     public void Genus()
     {
+        Sprite Before_pers = last_pers;
         Weight = Random.Range(40, 71);
         Years = Random.Range(15, 38);
 
@@ -274,6 +275,7 @@ public class GameScript : MonoBehaviour
             if (New_pers == last_pers)
             {
                 Genus();
+                return;
             } else
             {
                 Name = Male_Name[Random.Range(0, Male_Name.Length)];
@@ -292,6 +294,7 @@ public class GameScript : MonoBehaviour
             if (New_pers == last_pers)
             {
                 Genus();
+                return;
             }
             else
             {
@@ -307,6 +310,7 @@ public class GameScript : MonoBehaviour
 
         if (Last_Name == Name & Last_Surname == Surname & Last_Middle_Name == Middle_name)
         {
+            last_pers = Before_pers;
             Genus();
         } else
         {
