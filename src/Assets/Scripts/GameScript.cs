@@ -326,7 +326,7 @@ public class GameScript : MonoBehaviour
         if(AdLose == 3)
         {
             Debug.Log("Реклама показана");
-            AppodealAds.Unity.Api.Appodeal.show(3);
+            AppodealAds.Unity.Api.Appodeal.show(AppodealAds.Unity.Api.Appodeal.INTERSTITIAL);
             AdLose = 0;
         }
         PlayerPrefs.SetInt("AdLose", AdLose);

@@ -24,7 +24,7 @@ public class PersonAnimScript : MonoBehaviour
             if (GameScript.DisplayWeight > GameScript.Weight)
             {
                 GameScript.DisplayWeight--;
-                GameScript.KGText.text = GameScript.DisplayWeight.ToString() + "KG"; ;
+                GameScript.KGText.text = GameScript.DisplayWeight.ToString() + "KG";
             }
         }
     }
