@@ -358,28 +358,28 @@ public class GameScript : MonoBehaviour
         {
             if (Male)
             {
-                string Cof_surname;
-                Cof_surname = Male_Surname[Random.Range(0, Male_Surname.Length)];
-                if (Cof_surname == Surname)
+                string Fake_surname;
+                Fake_surname = Male_Surname[Random.Range(0, Male_Surname.Length)];
+                if (Fake_surname == Surname)
                 {
                     Mistake(MistakeInt);
                 }
                 else
                 {
-                    DocumentsTexts[0].text = Cof_surname + " " + Name + " " + Middle_name;
+                    DocumentsTexts[0].text = Fake_surname + " " + Name + " " + Middle_name;
                 }
             }
             else
             {
-                string Cof_surname;
-                Cof_surname = Female_Surname[Random.Range(0, Female_Surname.Length)];
-                if (Cof_surname == Surname)
+                string Fake_surname;
+                Fake_surname = Female_Surname[Random.Range(0, Female_Surname.Length)];
+                if (Fake_surname == Surname)
                 {
                     Mistake(MistakeInt);
                 }
                 else
                 {
-                    DocumentsTexts[0].text = Cof_surname + " " + Name + " " + Middle_name;
+                    DocumentsTexts[0].text = Fake_surname + " " + Name + " " + Middle_name;
                 }
             }
         }
@@ -388,28 +388,28 @@ public class GameScript : MonoBehaviour
         {
             if (Male)
             {
-                string Cof_name;
-                Cof_name = Male_Name[Random.Range(0, Male_Name.Length)];
-                if (Cof_name == Name)
+                string Fake_name;
+                Fake_name = Male_Name[Random.Range(0, Male_Name.Length)];
+                if (Fake_name == Name)
                 {
                     Mistake(MistakeInt);
                 }
                 else
                 {
-                    DocumentsTexts[0].text = Surname + " " + Cof_name + " " + Middle_name;
+                    DocumentsTexts[0].text = Surname + " " + Fake_name + " " + Middle_name;
                 }
             }
             else
             {
-                string Cof_name;
-                Cof_name = Female_Name[Random.Range(0, Female_Name.Length)];
-                if (Cof_name == Name)
+                string Fake_name;
+                Fake_name = Female_Name[Random.Range(0, Female_Name.Length)];
+                if (Fake_name == Name)
                 {
                     Mistake(MistakeInt);
                 }
                 else
                 {
-                    DocumentsTexts[0].text = Surname + " " + Cof_name + " " + Middle_name;
+                    DocumentsTexts[0].text = Surname + " " + Fake_name + " " + Middle_name;
                 }
             }
         }
@@ -418,28 +418,28 @@ public class GameScript : MonoBehaviour
         {
             if (Male)
             {
-                string Cof_middle_name;
-                Cof_middle_name = Male_Middle_name[Random.Range(0, Male_Middle_name.Length)];
-                if (Cof_middle_name == Middle_name)
+                string Fake_middle_name;
+                Fake_middle_name = Male_Middle_name[Random.Range(0, Male_Middle_name.Length)];
+                if (Fake_middle_name == Middle_name)
                 {
                     Mistake(MistakeInt);
                 }
                 else
                 {
-                    DocumentsTexts[0].text = Surname + " " + Name + " " + Cof_middle_name;
+                    DocumentsTexts[0].text = Surname + " " + Name + " " + Fake_middle_name;
                 }
             }
             else
             {
-                string Cof_middle_name;
-                Cof_middle_name = Female_Middle_name[Random.Range(0, Female_Middle_name.Length)];
-                if (Cof_middle_name == Middle_name)
+                string Fake_middle_name;
+                Fake_middle_name = Female_Middle_name[Random.Range(0, Female_Middle_name.Length)];
+                if (Fake_middle_name == Middle_name)
                 {
                     Mistake(MistakeInt);
                 }
                 else
                 {
-                    DocumentsTexts[0].text = Surname + " " + Name + " " + Cof_middle_name;
+                    DocumentsTexts[0].text = Surname + " " + Name + " " + Fake_middle_name;
                 }
             }
         }
@@ -459,15 +459,15 @@ public class GameScript : MonoBehaviour
 
         if (MistakeInt == 5)
         {
-            string Coof_target = Targets[Random.Range(0, Targets.Length)];
+            string Fake_target = Targets[Random.Range(0, Targets.Length)];
 
-            if (Coof_target == Target)
+            if (Fake_target == Target)
             {
                 Mistake(MistakeInt);
             }
             else
             {
-                DocumentsTexts[2].text = Coof_target;
+                DocumentsTexts[2].text = Fake_target;
             }
         }
 
