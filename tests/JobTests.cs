@@ -5,11 +5,11 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// One test a job of shared/JOBS.md, played through the example's scenes and commands.
+// One test a job the game offers, played through the example's scenes and commands.
 public class JobTests : PlayedFromAFreshStart
 {
     [Fact]
-    public void Job01_StartSignsInAndEntersTheMenu()
+    public void StartSignsInAndEntersTheMenu()
     {
         string signedIn = Play.SignedIn("Ann");
         Assert.Contains("Text: \"Hello: Ann\"\n  GoogleIcon [avatar of Ann]", signedIn);
@@ -22,7 +22,7 @@ public class JobTests : PlayedFromAFreshStart
     }
 
     [Fact]
-    public void Job02_MenuRestoresTheSaveAndAsksForARatingAfterALoss()
+    public void MenuRestoresTheSaveAndAsksForARatingAfterALoss()
     {
         string first = Play.Screen(Play.Start());
         Assert.Contains("BestScore: \"\"", first);
@@ -41,7 +41,7 @@ public class JobTests : PlayedFromAFreshStart
     }
 
     [Fact]
-    public void Job03_ShopBuysWhatTheCoinsPayForAndInstallsTheChoice()
+    public void ShopBuysWhatTheCoinsPayForAndInstallsTheChoice()
     {
         PlayerPrefs.SetInt("Coins", 60);
         string shop = Play.Screen(Play.Start("OpenShop", "Click 2", "Click 1", "Click 1"));
@@ -56,7 +56,7 @@ public class JobTests : PlayedFromAFreshStart
     }
 
     [Fact]
-    public void Job04_ModeSwitchesAndIsSaved()
+    public void ModeSwitchesAndIsSaved()
     {
         Assert.Contains("ModeText: \"Hard Mode\"", Play.Screen(Play.Start("OpenMenu", "ReselectMode")));
         Assert.Equal(1, PlayerPrefs.GetInt("Mode"));
@@ -67,7 +67,7 @@ public class JobTests : PlayedFromAFreshStart
     }
 
     [Fact]
-    public void Job05_LeaderboardNeedsSignInElseTheErrorPanelStaysUntilTheNextTap()
+    public void LeaderboardNeedsSignInElseTheErrorPanelStaysUntilTheNextTap()
     {
         Assert.Contains("ErrorGooglePlayPanel", Play.Screen(Play.Start("OpenTop")));
         string tapped = Play.Screen(Play.Then("OpenShop"));
@@ -79,7 +79,7 @@ public class JobTests : PlayedFromAFreshStart
     }
 
     [Fact]
-    public void Job06_RateOpensTheStoreAndNeverRateStopsAsking()
+    public void RateOpensTheStoreAndNeverRateStopsAsking()
     {
         PlayerPrefs.SetInt("AdLose", 1);
         string rated = Play.Start("Rate");
@@ -91,7 +91,7 @@ public class JobTests : PlayedFromAFreshStart
     }
 
     [Fact]
-    public void Job07_MenuPanelOpensAndCloseAllClosesItAndTheShop()
+    public void MenuPanelOpensAndCloseAllClosesItAndTheShop()
     {
         string open = Play.Screen(Play.Start("OpenMenu", "OpenShop"));
         Assert.Contains("MenuPanel", open);
@@ -102,7 +102,7 @@ public class JobTests : PlayedFromAFreshStart
     }
 
     [Fact]
-    public void Job08_PlaySavesAndLoadsTheGameAfterTheLoadPanel()
+    public void PlaySavesAndLoadsTheGameAfterTheLoadPanel()
     {
         Assert.StartsWith("----------\nGame\n", Play.Screen(Play.Start("StartGame")));
         Assert.True(PlayerPrefs.HasKey("SV"));
@@ -113,7 +113,7 @@ public class JobTests : PlayedFromAFreshStart
     }
 
     [Fact]
-    public void Job09_GameStartsInTheSavedModeWithTheTutorialOnTheFirstGame()
+    public void GameStartsInTheSavedModeWithTheTutorialOnTheFirstGame()
     {
         string game = Play.Screen(Play.Start("StartGame"));
         Assert.Contains("Tutorial", game);
@@ -134,7 +134,7 @@ public class JobTests : PlayedFromAFreshStart
     }
 
     [Fact]
-    public void Job11_QuestioningAnswersTheDocumentsOfAnHonestTraveller()
+    public void QuestioningAnswersTheDocumentsOfAnHonestTraveller()
     {
         Play.Start("StartGame", "Say");
         var game = Play.Find<GameScript>();
@@ -153,7 +153,7 @@ public class JobTests : PlayedFromAFreshStart
     }
 
     [Fact]
-    public void Job12_DecisionsScoreCostAPointOrLose()
+    public void DecisionsScoreCostAPointOrLose()
     {
         Play.Start("StartGame", "Say");
         var game = Play.Find<GameScript>();
@@ -171,7 +171,7 @@ public class JobTests : PlayedFromAFreshStart
     }
 
     [Fact]
-    public void Job13_HardTimerCountsDownAndLosesAtZero()
+    public void HardTimerCountsDownAndLosesAtZero()
     {
         string game = Play.Screen(Play.SignedIn("Dan", "OpenMenu", "ReselectMode", "StartGame", "Say"));
         Assert.Matches("TimeText: \"[6-9]\"", game);
@@ -187,7 +187,7 @@ public class JobTests : PlayedFromAFreshStart
     }
 
     [Fact]
-    public void Job14_LossShowsTheInfoAndSavesAndReportsTheScoreAndCoins()
+    public void LossShowsTheInfoAndSavesAndReportsTheScoreAndCoins()
     {
         Play.SignedIn("Cleo", "StartGame", "Say");
         var game = Play.Find<GameScript>();
@@ -209,7 +209,7 @@ public class JobTests : PlayedFromAFreshStart
     }
 
     [Fact]
-    public void Job15_TheInstalledBackgroundIsTheGamesBackground()
+    public void TheInstalledBackgroundIsTheGamesBackground()
     {
         PlayerPrefs.SetInt("Coins", 50);
         Assert.Contains("BackGround [BackGround Sea]", Play.Screen(Play.Start("OpenShop", "Click 1", "Click 1", "StartGame")));

@@ -5,7 +5,7 @@ using Xunit;
 // The rules that the jobs rest on.
 public class RuleTests : PlayedFromAFreshStart
 {
-    // Job 10: who the travellers are, and that judging them as a player does scores every time.
+    // Who the travellers are, and that judging them as a player does scores every time.
     [Fact]
     public void TravellersAreDrawnByTheRulesAndAPlayerWhoComparesScoresEveryTime()
     {
