@@ -165,8 +165,8 @@ public class GameScript : MonoBehaviour
         PlayGamesPlatform.Activate();
         Social.localUser.Authenticate((bool succes) => {});
 
-        string BannerKey = "YOUR_APPODEAL_APP_KEY";
-        AppodealAds.Unity.Api.Appodeal.initialize(BannerKey, AppodealAds.Unity.Api.Appodeal.INTERSTITIAL);
+        string AppKey = "YOUR_APPODEAL_APP_KEY";
+        AppodealAds.Unity.Api.Appodeal.initialize(AppKey, AppodealAds.Unity.Api.Appodeal.INTERSTITIAL);
     }
     public void Allow()
     {
