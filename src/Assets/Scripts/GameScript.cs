@@ -43,7 +43,7 @@ public class GameScript : MonoBehaviour
     [Header("Статистика")]
     public int Score;
     public int BestScore;
-    private int mistacks;
+    private int mistakes;
     private bool NewBestScore;
 
     public Text InfoPanel;
@@ -203,7 +203,7 @@ public class GameScript : MonoBehaviour
             {
                 Debug.Log("Не верный ход, штраф одно очко");
                 WrongAnswerSound.Play();
-                mistacks++;
+                mistakes++;
                 if (Score > 0)
                 {
                     Score--;
@@ -526,10 +526,10 @@ public class GameScript : MonoBehaviour
         DocumentsPanel.SetActive(false);
         DeadInfoPanel.SetActive(true);
 
-        InfoPanel.text = "Info\n\nmistakes: " + mistacks + "\nscore: " + Score;
+        InfoPanel.text = "Info\n\nmistakes: " + mistakes + "\nscore: " + Score;
         if(NewBestScore)
         {
-            InfoPanel.text = "Info\n\nmistakes: " + mistacks + "\nscore: " + Score + "\n\n\nNew Best Score!";
+            InfoPanel.text = "Info\n\nmistakes: " + mistakes + "\nscore: " + Score + "\n\n\nNew Best Score!";
         }
     }
 
